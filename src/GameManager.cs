@@ -35,7 +35,7 @@ public class GameManager : MonoBehaviour
         result.gameObject.SetActive(false);
         toStart.gameObject.SetActive(false);
         retry.gameObject.SetActive(false);
-        resultBackground.gameObject.SetActive(false);
+        resultBackground.SetActive(false);
     }
 
     void Update()
@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
                 result.gameObject.SetActive(true);
                 toStart.gameObject.SetActive(true);
                 retry.gameObject.SetActive(true);
-                resultBackground.gameObject.SetActive(true);
+                resultBackground.SetActive(true);
                 result.text = scoreValue.ToString()+"点";
             }
         }

@@ -106,8 +106,6 @@ namespace UnityEngine
             SceneManagement.SceneManager.loaded?.Add(this);
         }
 
-        public GameObject gameObject => this;
-
         public void SetActive(bool value)
         {
             activeSelf = value;
